@@ -75,7 +75,7 @@ public class Game
 		ground.tweens = new TweenRotation[] { Tween<TweenRotation>(world.gameObject, true), Tween<TweenRotation>(Child(run, "background"), true) };
 		ground.buttonBoster = Child(run, "buttonBoster");
 		ground.buttonBoster.AddComponent<Image>();
-		ground.buttonBoster.AddComponent<SpriteButton>();
+		ground.buttonBoster.AddComponent<SpriteButton>().enabled = false;
 		ground.headProgress = Child(run, "headProgress");
 		for (int i = 0; i < 3; i++)
 		{

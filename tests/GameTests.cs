@@ -113,6 +113,7 @@ public class GameTests
 		game.Do("jump");
 		game.Do("jump");
 		Assert.Equal(1, Jumps());
+		Assert.Contains("player: force 0, 550", printed.ToString());
 		game.Do("enter Floor");
 		game.Do("jump");
 		game.Do("enter platform");
@@ -138,6 +139,7 @@ public class GameTests
 		Assert.False(g.collision.enabled || g.headCollider.enabled);
 		Assert.True(g.groundCollision.enabled);
 		Assert.Equal(g.playerSlide, g.boy_runner.transform.localPosition);
+		Assert.Contains("trigger slide", printed.ToString());
 		Assert.Contains("plays slides", printed.ToString());
 		PlayerLoop.Run(0.7f);
 		Assert.False(g.collision.enabled);
@@ -158,6 +160,8 @@ public class GameTests
 		game.Do("enter " + tag);
 		Assert.Equal(0.65f, Time.timeScale);
 		Assert.True(game.ground.player.transform.Find("vortex").gameObject.activeSelf);
+		Assert.False(game.ground.circularWorldScript.buttonJump.activeSelf);
+		Assert.Contains("plays hit", printed.ToString());
 		PlayerLoop.Run(1.9f / 0.65f);
 		Assert.False(game.ground.levelFailedPopUp.activeSelf);
 		Assert.DoesNotContain("plays failed", printed.ToString());
