@@ -112,7 +112,11 @@ public class GameTests
 		Play("boy");
 		game.Do("jump");
 		game.Do("jump");
+		game.Do("stay slow");
+		game.Do("jump");
 		Assert.Equal(1, Jumps());
+		game.Do("stay Floor");
+		Assert.True(game.ground.flag);
 		Assert.Contains("player: force 0, 550", printed.ToString());
 		game.Do("enter Floor");
 		game.Do("jump");

@@ -179,7 +179,7 @@ public class isGround : MonoBehaviour {
         else if (collisionInfo.CompareTag("hit")) {
             flag = false;    
         }
-        else {
+        else if (collisionInfo.CompareTag("Floor") || collisionInfo.CompareTag("platform")) {
             flag = true;
         }
     }
