@@ -188,11 +188,3 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 }
-
-namespace UnityEngine.SceneManagement
-{
-	// AdManager.cs names this namespace and calls nothing in it.
-	public static class SceneManager
-	{
-	}
-}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
 
 public class AdManager : MonoBehaviour
